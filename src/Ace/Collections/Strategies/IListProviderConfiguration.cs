@@ -1,0 +1,7 @@
+namespace Ace.Collections.Strategies
+{
+    public interface IListProviderConfiguration
+    {
+        string TypeName { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ace.Collections.Strategies
+{
+    public interface IListProviderFactory
+    {
+        IListProvider Build(string listProviderTypeName);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ace.Collections.Widget
+{
+    public interface IContextAwareListWidgetConfiguration : IListWidgetConfiguration
+    {
+        string ContextPropertyOfInterest { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ace.Collections.Widget.Strategies
+{
+    public interface IListRenderStrategyFactory
+    {
+        IListRenderStrategy Build(IListRenderStrategyConfiguration renderStrategyConfiguration);
+    }
+}
