@@ -5,6 +5,18 @@ using Ace.Library.Build.CompilerServices.Attributes;
 namespace Ace
 {
     /// <summary>
+    /// The library's start: the host calls GetManifest to read this library's manifest.
+    /// </summary>
+    public static class Program
+    {
+        public static Dictionary<string, object> GetManifest()
+        {
+            var assembly = typeof(Program).Assembly;
+            return new ManifestBuilder(assembly.GetName().Name, assembly.GetName().Version.ToString(), assembly.GetExportedTypes()).Build();
+        }
+    }
+
+    /// <summary>
     /// Builds the dictionary handed to the host as this library's manifest; the constructor fills
     /// the fixed entries and Build adds the initialiser and action services sections.
     /// </summary>
