@@ -145,16 +145,11 @@ namespace Ace
     public static class ArrayUtils
     {
         /// <summary>
-        /// True when both are null, or both hold equal items in the same order.
+        /// True when both hold equal items in the same order; null holds no items.
         /// </summary>
         public static bool Compare(object[] first, object[] second)
         {
-            if (first == null || second == null)
-            {
-                return first == second;
-            }
-
-            return first.SequenceEqual(second);
+            return (first ?? new object[0]).SequenceEqual(second ?? new object[0]);
         }
 
         public static bool IsNullOrEmpty(object[] array)
