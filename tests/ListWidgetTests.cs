@@ -39,17 +39,17 @@ namespace Tests
         }
 
         [Fact]
-        public void UpdateNotificationRendersOnlyForTheListKeyObject()
+        public void UpdateNotificationRendersOnlyForAKeyEqualToTheListKey()
         {
-            var key = new object();
+            object key = 7;
             _host.Provider.Lists[key] = new object[] { 1 };
             _host.CreateWidget(TestHost.Model(key));
             _host.Provider.Lists[key] = new object[] { 2 };
 
-            _host.Context.SendNotification(_host.Provider.UpdateNotification, new object());
+            _host.Context.SendNotification(_host.Provider.UpdateNotification, 8);
             Assert.Equal(new[] { "items 1" }, _host.Presenter.Calls);
 
-            _host.Context.SendNotification(_host.Provider.UpdateNotification, key);
+            _host.Context.SendNotification(_host.Provider.UpdateNotification, 7);
             Assert.Equal(new[] { "items 1", "items 2" }, _host.Presenter.Calls);
         }
 

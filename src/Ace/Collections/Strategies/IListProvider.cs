@@ -7,7 +7,7 @@ namespace Ace.Collections.Strategies
         /// </summary>
         object[] GetListItemKeys(object key);
         /// <summary>
-        /// Notification whose body must be the same key object for a re-render.
+        /// Notification whose body must equal the key for a re-render.
         /// </summary>
         string UpdateNotification { get; }
     }

@@ -162,9 +162,8 @@ namespace Ace.Collections.Widget
 
         private void RenderList(INotification notification)
         {
-            // Compares references, because Body and the key are objects. An equal key held in a
-            // different instance is ignored.
-            if (notification.Body != GetListWidgetConfiguration().ListKey)
+            // Compares by value, so an equal key held in a different instance also re-renders.
+            if (!Equals(notification.Body, GetListWidgetConfiguration().ListKey))
             {
                 return;
             }
