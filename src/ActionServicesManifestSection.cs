@@ -11,8 +11,6 @@ internal static class ActionServicesManifestSection
     [ManifestSectionBuilder("ActionServices")]
     internal static object CreateActionConfigurations()
     {
-        List<ActionConfiguration> actionServices = new List<ActionConfiguration>();
-
-        return actionServices;
+        return new List<ActionConfiguration>();
     }
 }
