@@ -226,14 +226,13 @@ namespace Ace.Collections.Widget
         {
             var listItems = new List<ListWidgetModel>();
 
-            var listItemKeys = _previousListData;
-            var listItemCount = ListUtils.GetCount(listItemKeys);
+            var listItemCount = ListUtils.GetCount(_previousListData);
 
             for (var i = 0; i < listItemCount; i++)
             {
                 // Calls ToString on each key, so a null key throws NullReferenceException. For a
                 // key of 42 the container key is built from "42".
-                listItems.Add(GetWidgetModel(listItemKeys[i]));
+                listItems.Add(GetWidgetModel(_previousListData[i]));
             }
 
             return listItems;
@@ -327,8 +326,7 @@ namespace Ace.Collections.Widget
 
         private void ReportComponentIsNull<T>()
         {
-            var componentType = typeof(T);
-            _logger.Error(StringTable.GetStringEntry8(), StringTable.GetStringEntry9(), componentType.Name);
+            _logger.Error(StringTable.GetStringEntry8(), StringTable.GetStringEntry9(), typeof(T).Name);
         }
 
         private void TrySetListKeyFromContext()
